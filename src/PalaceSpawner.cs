@@ -86,7 +86,7 @@ public class PalaceSpawner : MonoBehaviour {
 								
 								
 						GameObject current = Instantiate(ElementList[Random.Range (0,this.ElementList.Count)]) as GameObject;
-						RandomTextureFromList r = current.GetComponent<RandomTextureFromList>();
+						TextureComposer r = current.GetComponent<TextureComposer>();
 
 			// The texture index is drawn once at i==0 and reused for all five elements, so every
 			// element list needs at least that many textures.
@@ -153,7 +153,7 @@ public class PalaceSpawner : MonoBehaviour {
 				}
 
 						GameObject current = Instantiate(ElementList[Random.Range (0,this.ElementList.Count)]) as GameObject;
-						RandomTextureFromList r = current.GetComponent<RandomTextureFromList>();
+						TextureComposer r = current.GetComponent<TextureComposer>();
 
 			if(i == 0)
 			{

@@ -2,9 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-public delegate void GetDamage(int amount);
 public delegate void LifeHud(String icons);
-public delegate void SpawnBlock(String m);
 
 
 /// <summary>
@@ -44,7 +42,7 @@ public class PlayerLife : MonoBehaviour {
 	}
 	
 	public void StateChangeHandler(GameStateManager.GameState gameState) {
-		if (gameState == GameStateManager.GameState.Play) {
+		if (gameState == GameStateManager.GameState.Playing) {
 			OnPlay ();
 		}
 	}
