@@ -223,11 +223,10 @@ public class PlayerControl : MonoBehaviour
 		}
 		else
 		{
-			// The lean uses a fixed 10 degrees; SideTurningAmount is not read here.
 			if (IsGoingRight)
-				destinationOrientation = stillOrientation + new Vector3(0, 10, 0);
+				destinationOrientation = stillOrientation + new Vector3(0, SideTurningAmount, 0);
 			else
-				destinationOrientation = stillOrientation + new Vector3(0, -10, 0);
+				destinationOrientation = stillOrientation + new Vector3(0, -SideTurningAmount, 0);
 		}
 		Debug.Log(destinationOrientation);
 		

@@ -24,9 +24,9 @@ public class StringCreator : MonoBehaviour {
 		string textFileContents = blockLibrary.text;
 		List<string> dualStringBlock = null;
 		// Library format: a line starting with "=" opens a new pattern and each following line is
-		// one row of it. The last pattern is only added when another "=" line follows it, and any
-		// line before the first "=" throws on the null list.
-		foreach(string l in textFileContents.Split('\n'))
+		// one row of it. The end of the text closes the last pattern; a closing "=" line and a final
+		// newline are allowed. Any line before the first "=" throws on the null list.
+		foreach(string l in textFileContents.TrimEnd('\n').Split('\n'))
 		{
 						if(l.StartsWith("=")) // new element in library
 						{
@@ -38,6 +38,8 @@ public class StringCreator : MonoBehaviour {
 								dualStringBlock.Add (l); // add substring to the list
 						}
 		}
+		if(dualStringBlock != null && dualStringBlock.Count > 0)
+				lib.Add(dualStringBlock);
 
 		currentSeq = new List<string>();
 

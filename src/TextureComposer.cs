@@ -15,8 +15,8 @@ public class TextureComposer : MonoBehaviour
 		
 		ObjRenderer = gameObject.GetComponent<Renderer>();
 
-		// Slot 0 is the material's first texture property; index must be within Textures.
-		ObjRenderer.material.SetTexture (0, Textures[index]); 
+		// Sets the material's main texture; index must be within Textures.
+		ObjRenderer.material.mainTexture = Textures[index]; 
 		
 	}
 	
@@ -41,7 +41,7 @@ public class TextureComposer : MonoBehaviour
 		
 		ObjRenderer = gameObject.GetComponent<Renderer>();
 		
-		ObjRenderer.material.SetTexture (0, Textures[i]); 
+		ObjRenderer.material.mainTexture = Textures[i]; 
 		
 	}
 }

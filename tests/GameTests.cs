@@ -48,7 +48,7 @@ public class GameTests
 	static List<GameObject> Obstacles(Transform block) =>
 		Engine.Active<DamageScript>().Where(d => d.transform.parent == block).Select(d => d.gameObject).ToList();
 
-	static string Texture(GameObject obstacle) => obstacle.GetComponentInChildren<TextureComposer>().renderer.material.GetTexture(0).name;
+	static string Texture(GameObject obstacle) => obstacle.GetComponentInChildren<TextureComposer>().renderer.material.mainTexture.name;
 
 	[Fact]
 	public void MenuMovesTheRedHighlightWithoutWrappingAndRunsTheEntry()
@@ -219,6 +219,7 @@ public class GameTests
 		Assert.DoesNotContain(first, Blocks("s"));
 		Transform added = Blocks("s")[4];
 		Assert.Equal(last.position.y - 50, added.position.y, 3);
+		Assert.Single(Engine.Active<TextureComposer>().Where(t => t.transform.parent == added).Select(t => t.renderer.material.mainTexture.name[^1]).Distinct());
 		List<GameObject> obstacles = Obstacles(added);
 		Assert.Equal(new[] { "Low(Clone)", "Big(Clone)", "Big(Clone)", "Big(Clone)", "Destroyable(Clone)" }, obstacles.Select(o => o.name));
 		Assert.Equal(new[] { "Low art 3", "Big art 1", "Big art 2", "Big art 3" }, obstacles.Take(4).Select(Texture));
@@ -380,9 +381,9 @@ public class GameTests
 		});
 
 		StringCreator creator = new GameObject("Library").AddComponent<StringCreator>();
-		creator.blockLibrary = new TextAsset("=\na\nb\n=\nc");
+		creator.blockLibrary = new TextAsset("=\na\nb\n=\nc\n");
 		Run(1);
-		Assert.Equal(new[] { new List<string> { "a", "b" } }, creator.lib);
+		Assert.Equal(new[] { new List<string> { "a", "b" }, new List<string> { "c" } }, creator.lib);
 		UnityEngine.Object.Destroy(creator.gameObject);
 
 		new GameObject("Library").AddComponent<StringCreator>().blockLibrary = new TextAsset("a\n=");
