@@ -27,14 +27,14 @@ public class BlockSpawner : MonoBehaviour {
 	void createBlock(int x, int y, GameObject g, GameObject parent)
 	{
 
-			GameObject s = Instantiate (g, new Vector3(10 * x - 20, (float)0.5, 10 * y - 20), Quaternion.identity) as GameObject;
+			GameObject s = Instantiate (g, new Vector3(10 * x - 20, 0.5f, 10 * y - 20), Quaternion.identity) as GameObject;
 			s.transform.parent = parent.transform;
 	}
 
 	void createBlock(int x, int y, GameObject g, GameObject parent, string textureName)
 	{
 				
-				GameObject s = Instantiate (g, new Vector3(10 * x - 20, (float)0.5, 10 * y - 20), Quaternion.identity) as GameObject;
+				GameObject s = Instantiate (g, new Vector3(10 * x - 20, 0.5f, 10 * y - 20), Quaternion.identity) as GameObject;
 				TextureComposer com = s.GetComponentInChildren<TextureComposer>();
 				com.setTexture (textureName);
 				s.transform.parent = parent.transform;
